@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.Sprites;
+using UnityEngine.UI;
+
+/// <summary>
+/// Draws the sprite as a 100-segment triangle fan inside the rect instead of a quad.
+/// </summary>
+public class CircleImage : Image
+{
+    int segementCount = 0;
+    int circleVertexCount = 0;
+
+    protected override void OnPopulateMesh(VertexHelper vertexHelper)
+    {
+        segementCount = 100;
+        // One centre vertex plus 101 rim vertices; the last one meets the first at 2π to close the
+        // circle.
+        circleVertexCount = segementCount + 2;
+        vertexHelper.Clear();
+        float w = rectTransform.rect.width;
+        float h = rectTransform.rect.height;
+        // Without a sprite, every UV is zero.
+        Vector4 v = overrideSprite != null ? DataUtility.GetOuterUV(overrideSprite) : Vector4.zero;
+
+        float uvCenterX = (v.x + v.z) * 0.5f;
+        float uvCenterY = (v.y + v.w) * 0.5f;
+        // The scale maps rect units to UV, so a rim offset equal to half the width lands on the
+        // sprite's UV edge.
+        float uvScaleX = (v.z - v.x) / w;
+        float uvScaleY = (v.w - v.y) / h;
+
+        float tt = 2 * Mathf.PI / segementCount;
+        // Radius is pivot.x times width, which gives half the width only with a centred pivot;
+        // height has no effect on it.
+        float r = rectTransform.pivot.x * w;
+
+        UIVertex vertex = new UIVertex();
+        vertex.position = Vector2.zero;
+        vertex.color = color;
+        vertex.uv0 = new Vector2(uvCenterX, uvCenterY);
+        vertexHelper.AddVert(vertex);
+
+        float degree = 0;
+        for (int i = 0; i < circleVertexCount - 1; i++)
+        {
+            UIVertex circleVertex = new UIVertex();
+            float x = Mathf.Cos(degree) * r;
+            float y = Mathf.Sin(degree) * r;
+            circleVertex.position = new Vector2(vertex.position.x + x, vertex.position.y + y);
+            circleVertex.color = color;
+            circleVertex.uv0 = new Vector2(x * uvScaleX + uvCenterX, y * uvScaleY + uvCenterY);
+            vertexHelper.AddVert(circleVertex);
+            degree += tt;
+        }
+
+        for (int i = 1; i < circleVertexCount - 1; i++)
+        {
+            // Each fan triangle links two adjacent rim vertices to the centre, at index 0.
+            vertexHelper.AddTriangle(i, 0, i + 1);
+        }
+
+    }
+
+
+
+
+}
