@@ -13,7 +13,7 @@ public class MNetManager
 {
     protected static MNetManager _instance;
 
-    private readonly string Domain = "https://api.answer.example";
+    private readonly string Domain = Environment.GetEnvironmentVariable("ANSWER_API_DOMAIN") ?? "https://api.answer.example";
 
     private readonly string Packe_Name = "com.example.answerhero";
     private readonly string Version_Code = "1.0.0";

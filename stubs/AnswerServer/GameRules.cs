@@ -84,6 +84,10 @@ namespace AnswerServer
                 lock (gate)
                 {
                     string device = request.Str("device_id");
+                    if (device == "")
+                    {
+                        return Reply.Fail(1008, "设备信息缺失,请重试");
+                    }
                     if (!users.TryGetValue(device, out User user))
                     {
                         if (path != RegisterPath)

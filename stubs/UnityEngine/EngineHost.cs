@@ -437,12 +437,14 @@ namespace UnityEngine
         /// <summary>Keeps PlayerPrefs in this file (read now, written on each change); null keeps them in memory.</summary>
         public static void SetPlayerPrefsFile(string path) { PlayerPrefs.Reset(path); }
 
+        /// <summary>The object at a path from its root ("Canvas/OneView/ABtn"), active or not.</summary>
         public static GameObject FindAny(string path)
         {
+            string[] parts = path.Split(new[] { '/' }, 2);
             foreach (GameObject root in roots.ToArray())
             {
-                if (root.name == path) return root;
-                Transform t = root.transform.Find(path);
+                if (root.name != parts[0]) continue;
+                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
                 if (t != null) return t.gameObject;
             }
             return null;

@@ -98,6 +98,8 @@ namespace UnityEngine.Events
         internal class PersistentCall { public Object target; public string method; public object argument; public bool hasArgument; }
         internal List<PersistentCall> calls = new List<PersistentCall>();
 
+        public int GetPersistentEventCount() { return calls.Count; }
+
         /// <summary>Not Unity API at run time: what the scene file holds for a wired call.</summary>
         public void AddPersistentListener(Object target, string methodName)
         {
