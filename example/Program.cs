@@ -10,6 +10,8 @@ using UnityEngine.UI;
 static class Program
 {
     const float FrameTime = 1f / 30;
+    // Half a second of frames after each tap: the replies arrive and the buttons slide back.
+    const float TapTime = 0.5f;
 
     // The taps: a command, and the object the player taps.
     static readonly Dictionary<string, string> Taps = new Dictionary<string, string>
@@ -115,7 +117,7 @@ static class Program
         {
             Console.WriteLine("nothing to tap: " + path + " is not on the screen");
         }
-        EngineHost.Run(1, FrameTime);
+        EngineHost.Run(TapTime, FrameTime);
         return true;
     }
 
@@ -131,7 +133,7 @@ static class Program
         Button close = top.transform.Find("Close").GetComponent<Button>();
         if (close.onClick.GetPersistentEventCount() > 0) EngineHost.Click(close.gameObject);
         else MUIViewManager.GetInstance().Hide_Current_UIView(UI_Enum.POP, UI_Effect_Enum.NORMAL);
-        EngineHost.Run(1, FrameTime);
+        EngineHost.Run(TapTime, FrameTime);
     }
 
     /// <summary>Two fingers around the screen centre, from distance d1 to d2 over five frames, then lifted.</summary>

@@ -54,14 +54,12 @@ public class MyView : MonoBehaviour
         if (tsKg == 0)
         {
             PlayerPrefs.SetInt("tuisongKaiGuan", 0);
-            MAudioManager.GetInstance().SetVolue(0);
             tuisongBtn.transform.localPosition = new Vector3(-30, 0, 0);
             tuisongBtn.GetComponent<Image>().sprite = closeSp;
         }
         else
         {
             PlayerPrefs.SetInt("tuisongKaiGuan", 1);
-            MAudioManager.GetInstance().SetVolue(1);
             tuisongBtn.transform.localPosition = new Vector3(30, 0, 0);
             tuisongBtn.GetComponent<Image>().sprite = openSp;
         }

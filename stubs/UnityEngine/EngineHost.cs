@@ -450,7 +450,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>What the screen shows: every active object with its text, sprite, button, slider, toggle and mesh.</summary>
+        /// <summary>What the screen shows: every active object with its text, sprite, button, slider, toggle, mesh and volume.</summary>
         public static string Describe()
         {
             StringBuilder sb = new StringBuilder();
@@ -473,6 +473,7 @@ namespace UnityEngine
                 if (c is Button) sb.Append(((Button)c).interactable ? " [button]" : " [button disabled]");
                 if (c is Slider) sb.AppendFormat(" slider={0:0.##}", ((Slider)c).value);
                 if (c is Toggle) sb.Append(((Toggle)c).isOn ? " [x]" : " [ ]");
+                if (c is AudioSource) sb.AppendFormat(" volume={0:0.##}", ((AudioSource)c).volume);
             }
             sb.Append('\n');
             foreach (Transform child in go.transform.children.ToArray()) Describe(child.gameObject, depth + 1, sb);

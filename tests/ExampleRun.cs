@@ -1,0 +1,40 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Runs the start (example/) as the player does: commands typed one per line, the printed screens back.</summary>
+    class ExampleRun
+    {
+        /// <summary>What it printed before the first command, then after each command in turn.</summary>
+        public string[] Steps;
+        /// <summary>What the ad SDK's native stand-in traced on stderr.</summary>
+        public string Native;
+
+        public static ExampleRun Play(string commands, params string[] args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+            foreach (string a in new[] { "--device", "test-" + Guid.NewGuid().ToString("N"), "--prefs", Path.GetTempFileName() }.Concat(args))
+            {
+                start.ArgumentList.Add(a);
+            }
+            start.Environment.Remove("ANSWER_API_DOMAIN");
+            start.Environment["TXAD_STUB_LOG"] = "1";
+            using (Process p = Process.Start(start))
+            {
+                Task<string> err = p.StandardError.ReadToEndAsync();
+                p.StandardInput.Write(string.Join("\n", commands.Split(';')) + "\n");
+                p.StandardInput.Close();
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.DoesNotContain("[Exception]", output);
+                return new ExampleRun { Steps = output.Split("\n> "), Native = err.Result };
+            }
+        }
+    }
+}
