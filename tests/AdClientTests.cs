@@ -111,6 +111,23 @@ namespace Tests
             Assert.Equal(1, loads);
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void DisposeOne() { new InterstitialClient("inter").Dispose(); }
+
+        [Fact]
+        public void Interstitial_DisposedClientLeavesALaterClientWorking()
+        {
+            DisposeOne();
+            var ad = new InterstitialClient("inter");
+            int loads = 0;
+            ad.OnAdLoaded += (sender, e) => loads++;
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            ad.LoadAd();
+            Assert.Equal(1, loads);
+            ad.Destroy();
+        }
+
         [Fact]
         public void RewardedVideo_ShowRewardsTheUnitsRewardBeforeClosing()
         {

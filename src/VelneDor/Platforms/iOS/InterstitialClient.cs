@@ -245,6 +245,7 @@ namespace VelneDor.Platforms.iOS
         {
             Destroy();
             ((GCHandle)mInterstitialClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

@@ -151,6 +151,7 @@ namespace VelneDor.Platforms.iOS
         {
             Destroy();
             ((GCHandle)mMixFullScreenClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         ~MixFullScreenClient()

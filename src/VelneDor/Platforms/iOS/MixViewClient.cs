@@ -173,6 +173,7 @@ namespace VelneDor.Platforms.iOS
         {
             Destroy();
             ((GCHandle)mMixViewClientPtr).Free();
+            GC.SuppressFinalize(this);
         }
 
         ~MixViewClient()
