@@ -10,9 +10,9 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Unset, Linear, InOutQuad, OutQuad }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, InOutQuad, OutQuad }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast }
 
     public abstract class Tween
     {

@@ -398,7 +398,7 @@ namespace UnityEngine
         public static bool Click(GameObject target)
         {
             if (!target || !target.activeInHierarchy) return false;
-            PointerEventData data = new PointerEventData(null) { position = target.transform.position };
+            PointerEventData data = new PointerEventData { position = target.transform.position };
             bool handled = false;
             foreach (Component c in target.components.ToArray())
             {
@@ -410,7 +410,7 @@ namespace UnityEngine
         /// <summary>A drag that starts at one screen point and moves through the others, one frame each.</summary>
         public static void Drag(GameObject target, float deltaTime, params Vector2[] points)
         {
-            PointerEventData data = new PointerEventData(null) { position = points[0] };
+            PointerEventData data = new PointerEventData { position = points[0] };
             Input.mousePosition = points[0];
             foreach (Component c in target.components.ToArray()) if (c is IBeginDragHandler) ((IBeginDragHandler)c).OnBeginDrag(data);
             for (int i = 1; i < points.Length; i++)

@@ -57,7 +57,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbPOST = "POST";
@@ -107,7 +107,5 @@ namespace UnityEngine.Networking
             EngineHost.pendingOps.Add(op);
             return op;
         }
-
-        public void Dispose() { }
     }
 }

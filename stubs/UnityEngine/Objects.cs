@@ -120,11 +120,6 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in EngineHost.coroutines) if (c.owner == (object)this) c.done = true;
-        }
-
         public void Invoke(string methodName, float time)
         {
             EngineHost.invokes.Add(new EngineHost.PendingInvoke { target = this, method = methodName, at = Time.time + time });
@@ -221,13 +216,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            List<T> found = new List<T>();
-            EngineHost.Walk(this, go => { foreach (Component c in go.components) if (c is T) found.Add((T)(object)c); });
-            return found.ToArray();
-        }
-
         /// <summary>The first active object of that name, or at that path when the name holds a '/'.</summary>
         public static GameObject Find(string name)
         {
@@ -247,7 +235,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -321,10 +309,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Math.Min(Math.Max(index, 0), list.Count), this);
         }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal override void CopyFrom(Component source, Func<object, object> remap)
         {

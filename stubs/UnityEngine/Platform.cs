@@ -47,7 +47,7 @@ namespace UnityEngine
         public static int height { get; internal set; } = 1920;
     }
 
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxPlayer, IPhonePlayer, Android }
+    public enum RuntimePlatform { IPhonePlayer, Android }
 
     public static class Application
     {
@@ -99,8 +99,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("[Warning] " + message); }
-        public static void LogError(object message) { Console.WriteLine("[Error] " + message); }
         public static void LogException(Exception e) { Console.WriteLine("[Exception] " + e); }
     }
 

@@ -39,10 +39,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool mute, loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip oneShot) { }
     }
 
@@ -65,11 +63,8 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !operation.isDone; } }
-        public bool isDone { get { return operation.isDone; } }
         public string error { get { return request.error; } }
-        public byte[] bytes { get { return request.downloadHandler.data; } }
-        public string text { get { return request.downloadHandler.text; } }
-        public Texture2D texture { get { return Texture2D.FromBytes(bytes); } }
+        public Texture2D texture { get { return Texture2D.FromBytes(request.downloadHandler.data); } }
         public AudioClip GetAudioClip() { return new AudioClip { name = request.url }; }
     }
 }
@@ -144,7 +139,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke()
         {
             InvokePersistent(null, false);
@@ -166,20 +160,16 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : MonoBehaviour { }
-
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
         public Camera enterEventCamera { get; set; }
         public Camera pressEventCamera { get; set; }
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -200,7 +190,6 @@ namespace UnityEngine.UI
         public void Clear() { vertices.Clear(); indices.Clear(); }
         public void AddVert(UIVertex v) { vertices.Add(v); }
         public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = vertices[i]; }
     }
 
     /// <summary>The render step rebuilds a graphic's mesh when its sprite or colour changed.</summary>
@@ -209,7 +198,6 @@ namespace UnityEngine.UI
         Color mColor = Color.white;
         [NonSerialized] internal bool dirty = true;
         [NonSerialized] internal int meshVertices, meshTriangles;
-        [NonSerialized] internal VertexHelper mesh;
 
         public Color color { get { return mColor; } set { mColor = value; dirty = true; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
@@ -243,7 +231,6 @@ namespace UnityEngine.UI
             VertexHelper vh = new VertexHelper();
             try { OnPopulateMesh(vh); }
             catch (Exception e) { Debug.LogException(e); }
-            mesh = vh;
             meshVertices = vh.currentVertCount;
             meshTriangles = vh.currentIndexCount / 3;
         }
