@@ -136,8 +136,6 @@ namespace UnityEngine
         internal bool isAsset;
         Transform mTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components)
