@@ -430,8 +430,6 @@ namespace UnityEngine
 
         public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
 
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
-
         public static void SetDeviceId(string id) { SystemInfo.deviceUniqueIdentifier = id; }
 
         /// <summary>Keeps PlayerPrefs in this file (read now, written on each change); null keeps them in memory.</summary>

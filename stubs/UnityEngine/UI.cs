@@ -39,15 +39,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
+        public void Play() { }
         public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
+        public bool Play() { return true; }
     }
 
     /// <summary>A GET through UnityWebRequest; the coroutine that yields it waits until it is done.</summary>
