@@ -26,7 +26,7 @@ static class Program
         { "quit-game", "Canvas/ThreeView/QuitBtn" },
     };
 
-    const string Help = "commands: wechat | guest | consent | a | b | hint | combo | withdraw | tab 0|1|2 | packet N | close\n"
+    const string Help = "commands: wechat | guest | consent | a | b | hint | combo | withdraw | tab 0|1|2 | packet N | close | get\n"
         + "  | sound | push | cancel-account | agreement | privacy | service | quit-game (mine page)\n"
         + "  | wait SECONDS | drag X1 Y1 X2 Y2 | wheel DELTA | click X Y | touch X Y | pinch D1 D2 (--android) | screen | quit";
 
@@ -89,6 +89,9 @@ static class Program
             case "close":
                 Close();
                 return true;
+            case "get":
+                Get();
+                return true;
             case "drag":
                 Vector2 from = new Vector2(F(w[1]), F(w[2])), to = new Vector2(F(w[3]), F(w[4]));
                 EngineHost.Drag(bg, FrameTime, Enumerable.Range(0, 6).Select(i => from + (to - from) * (i / 5f)).ToArray());
@@ -133,6 +136,20 @@ static class Program
         Button close = top.transform.Find("Close").GetComponent<Button>();
         if (close.onClick.GetPersistentEventCount() > 0) EngineHost.Click(close.gameObject);
         else MUIViewManager.GetInstance().Hide_Current_UIView(UI_Enum.POP, UI_Effect_Enum.NORMAL);
+        EngineHost.Run(TapTime, FrameTime);
+    }
+
+    /// <summary>Taps the claim button of the top view, a red packet popup.</summary>
+    static void Get()
+    {
+        GameObject top = MUIViewManager.GetInstance().Get_CurrentShowUI();
+        Transform get = top == null ? null : top.transform.Find("Get");
+        if (get == null)
+        {
+            Console.WriteLine("no red packet popup is open");
+            return;
+        }
+        EngineHost.Click(get.gameObject);
         EngineHost.Run(TapTime, FrameTime);
     }
 

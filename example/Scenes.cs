@@ -100,6 +100,7 @@ static class Scenes
             Text reward = Label("Reward", go.transform, 0, 100, "");
             Component s = script == null ? null : go.AddComponent(script);
             if (s is PopAnswerRightRedPacket) ((PopAnswerRightRedPacket)s).BonusText = reward;
+            if (s is PopAnswerRightRedPacket) Btn("Get", go.transform, 0, -150, "领取", s, "Btn_Get");
             if (s is PopNewUserReward) ((PopNewUserReward)s).RewardText = reward;
             if (s is PopUserReward) ((PopUserReward)s).RewardText = reward;
             Btn("Close", go.transform, 0, -300, "关闭", s, "Btn_Close");

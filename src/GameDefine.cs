@@ -37,11 +37,12 @@ public enum ReadPacketType
 }
 
 /// <summary>
-/// 谁请求的奖励：新人，连对，提示
+/// 谁请求的奖励：新人，连对，提示，红包弹窗
 /// </summary>
 public class SendAdName
 {
     public const string xinren = "xinren";
     public const string LianDui = "LianDui";
     public const string TiShi = "TiShi";
+    public const string HongBao = "HongBao";
 }

@@ -94,5 +94,9 @@ public class MADManager : MonoBehaviour
         {
             MEventControl.MLianDuiVideoFinsh.BroadCastEvent();
         }
+        else if (whoShowJiAD == SendAdName.HongBao)
+        {
+            MEventControl.MHongBaoVideoFinsh.BroadCastEvent();
+        }
     }
 }

@@ -44,6 +44,7 @@ namespace MyProjectSpace.MySpace
         public static MEvent MRequestAnswerViewInfo = new MEvent();
         public static MEvent MTiShiVideoFinsh = new MEvent();
         public static MEvent MLianDuiVideoFinsh = new MEvent();
+        public static MEvent MHongBaoVideoFinsh = new MEvent();
         public static MEvent MShowAnswerRightEffet = new MEvent();
         public static MEvent MSuspendEffet = new MEvent();
         public static MEvent MRefeshView = new MEvent();

@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +14,20 @@ public class PopAnswerRightRedPacket : MonoBehaviour
     private string cost;
     private string ecpm;
     private ReadPacketType packetType;
+    //领取中：视频完成和领取结果只由点了领取的弹窗处理
+    private bool claiming;
+
+    void Awake()
+    {
+        MEventControl.MHongBaoVideoFinsh.Subscribe(HongBaoVideoFinish);
+        MEventControl.MsubmitNew.Subscribe(SubmitCallBack);
+    }
+
+    void OnDestroy()
+    {
+        MEventControl.MHongBaoVideoFinsh.Subscribe(HongBaoVideoFinish).Release();
+        MEventControl.MsubmitNew.Subscribe(SubmitCallBack).Release();
+    }
 
     public void OnSetRedPacketView(string missionId, string videoMissionId, string bonus, string cost, string ecpm, ReadPacketType packetType)
     {
@@ -24,6 +39,50 @@ public class PopAnswerRightRedPacket : MonoBehaviour
         this.packetType = packetType;
         int coin;
         BonusText.text = int.TryParse(bonus, out coin) ? (coin * 0.0001f).ToString("f2") + "元" : "";
+    }
+
+    /// <summary>
+    /// 领取：看完激励视频后发放红包
+    /// </summary>
+    public void Btn_Get()
+    {
+        claiming = true;
+        MPlayerDataManager.GetInstance().WhoSendRequestToGetReward = SendAdName.HongBao;
+        MADManager._instance.OnShowJiAD(SendAdName.HongBao);
+    }
+
+    void HongBaoVideoFinish()
+    {
+        if (!claiming)
+        {
+            return;
+        }
+        MNetManager.GetInstance().Video_Finish(videoMissionId, "", "", "", "", "0", 1);
+        MNetManager.GetInstance().Submit(SendAdName.HongBao, missionId, bonus, cost, ecpm);
+    }
+
+    /// <summary>
+    /// 领取结果：成功则关闭弹窗，金币飞向余额并刷新主页；失败提示
+    /// </summary>
+    void SubmitCallBack(string obj)
+    {
+        if (!claiming || obj == null || obj == string.Empty)
+        {
+            return;
+        }
+        claiming = false;
+        RootObject data = JsonMapper.ToObject<RootObject>(obj);
+        switch (data.code)
+        {
+            case 0:
+                Btn_Close();
+                MEventControl.MShowAnswerRightEffet.BroadCastEvent();
+                MEventControl.MRequestAnswerViewInfo.BroadCastEvent();
+                break;
+            default:
+                GTips._instance.ShowInfo(data.msg);
+                break;
+        }
     }
 
     /// <summary>

@@ -145,6 +145,26 @@ namespace Tests
         }
 
         [Fact]
+        public void AnswerRedPacket_ClaimedAfterTheVideoRaisesTheBalanceAndBringsTheNextQuestion()
+        {
+            string[] s = ExampleRun.Play(NewPlayerDone + ";b;get").Steps;
+            Assert.Contains("Pop_AnswerRightRedPacket ", s[6]);
+            Assert.Contains("\"missionId\":\"video_answer_right_reward\"", s[7]);
+            Assert.DoesNotContain("Pop_AnswerRightRedPacket ", s[7]);
+            Assert.Contains("Money @190,1810 text=\"0.31元\"", s[7]);
+            Assert.Contains("text=\"第3题\"", s[7]);
+        }
+
+        [Fact]
+        public void OnlineTask_ClaimedAfterSixtySecondsRaisesTheBalance()
+        {
+            string[] s = ExampleRun.Play("wait 4;close;wait 61;get").Steps;
+            Assert.Contains("Money @190,1810 text=\"0.00元\"", s[3]);
+            Assert.Contains("Money @190,1810 text=\"0.02元\"", s[4]);
+            Assert.DoesNotContain("Pop_AnswerRightRedPacket_ZaiXian", s[4]);
+        }
+
+        [Fact]
         public void OnlineTask_EverySixtySecondsButNotOnTopOfItself()
         {
             string[] s = ExampleRun.Play("wait 4;close;wait 55;wait 10;wait 60").Steps;

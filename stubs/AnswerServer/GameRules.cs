@@ -14,6 +14,8 @@ namespace AnswerServer
         private const int StreakGoal = 5;
         private const int StreakBonus = 2000;
         private const int NewUserBonus = 3000;
+        // Coins credited per unit of ecpm for a red packet whose value is the ad's ecpm.
+        private const int CoinsPerEcpm = 10;
         private const string WindfallMission = "video_differ_reward_windfall_ecpm";
         private const string OnlineMission = "video_differ_reward_online_ecpm";
 
@@ -241,6 +243,11 @@ namespace AnswerServer
                 }
                 u.Streak = 0;
                 credit = StreakBonus;
+            }
+            else if (mission.EndsWith("_ecpm") && r.Str("bonus") == "")
+            {
+                double.TryParse(r.Str("ecpm"), NumberStyles.Float, CultureInfo.InvariantCulture, out double ecpm);
+                credit = (int)Math.Round(Math.Max(ecpm, 0) * CoinsPerEcpm);
             }
             else if (!int.TryParse(r.Str("bonus"), NumberStyles.Integer, CultureInfo.InvariantCulture, out credit) || credit < 0)
             {
