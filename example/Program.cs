@@ -55,6 +55,7 @@ static class Program
         EngineHost.SetPlayerPrefsFile(prefs);
         if (device != null) EngineHost.SetDeviceId(device);
         if (android) EngineHost.SetPlatform(RuntimePlatform.Android);
+        EngineHost.OnWechatSignIn = code => MNetManager.GetInstance().Bind(code, 0);
         Scenes.Register();
         EngineHost.LoadScene("Loading");
         EngineHost.Frame(FrameTime);

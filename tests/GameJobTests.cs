@@ -32,6 +32,19 @@ namespace Tests
         }
 
         [Fact]
+        public void Loading_AndroidWechatLoginBindsTheActivitysCodeAndMainOpens()
+        {
+            string prefs = System.IO.Path.GetTempFileName();
+            string[] s = ExampleRun.Play("wait 4;wechat;tab 2", "--android", "--no-consent", "--prefs", prefs).Steps;
+            Assert.Contains("\"bind_code\":\"wxcode-", s[2]);
+            Assert.Contains("Topic", s[2]);
+            Assert.Contains("Name @540,1690 text=\"微信用户\"", s[3]);
+            string saved = System.IO.File.ReadAllText(prefs);
+            Assert.Contains("IsBingVx=1", saved);
+            Assert.Contains("isBingYk=0", saved);
+        }
+
+        [Fact]
         public void Loading_ARefusedRegisterShowsItsMessageAsAToast()
         {
             string[] s = ExampleRun.Play("wait 4", "--device", "").Steps;

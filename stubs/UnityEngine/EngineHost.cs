@@ -30,6 +30,8 @@ namespace UnityEngine
         static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
         public static bool QuitRequested { get; internal set; }
+        /// <summary>Where the Android activity calls back into Unity with a WeChat sign-in code.</summary>
+        public static Action<string> OnWechatSignIn;
 
         /// <summary>Destroys every object and forgets scenes, assets, time, input, preferences and requests.</summary>
         public static void Reset()

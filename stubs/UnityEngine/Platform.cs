@@ -164,7 +164,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Stand-in for the Android activity behind AndroidJavaClass: it answers the activity's getters and logs the rest.</summary>
+    /// <summary>Stand-in for the Android activity behind AndroidJavaClass: it answers the activity's getters and the WeChat binding, and logs the rest.</summary>
     public class AndroidJavaObject
     {
         internal string className;
@@ -180,6 +180,8 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Debug.Log("AndroidJavaObject.Call " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+            // WeChat sign-in is not rebuilt: the activity hands back a code of its own, made from the device id.
+            if (methodName == "GetVXBangDing" && EngineHost.OnWechatSignIn != null) EngineHost.OnWechatSignIn("wxcode-" + SystemInfo.deviceUniqueIdentifier);
         }
 
         public T GetStatic<T>(string fieldName) where T : class
