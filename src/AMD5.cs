@@ -2,7 +2,7 @@ using System.Security.Cryptography;
 using System.Text;
 
 /// <summary>
-/// 接口签名用的 MD5
+/// MD5 for signing the API requests.
 /// </summary>
 public class AMD5
 {

@@ -1,6 +1,9 @@
 using DG.Tweening;
 using UnityEngine;
 
+/// <summary>
+/// Quadratic Bezier points, and a tween along them.
+/// </summary>
 public static class BezierUtils
 {
     /// <summary>

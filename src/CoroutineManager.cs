@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// 给不是 MonoBehaviour 的类跑协程，挂在一个切场景不销毁的隐藏物体上
+/// Runs coroutines for classes that are not MonoBehaviours, on a hidden object kept across
+/// scene loads.
 /// </summary>
 public class CoroutineManager : MonoBehaviour
 {

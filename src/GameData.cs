@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 服务器返回的数据 {code, msg, data}，字段名与 JSON 的键一致，由 LitJson 填充。
+/// A server reply {code, msg, data}. The field names match the JSON keys; LitJson fills them.
 /// </summary>
 public class RootObject
 {
@@ -55,7 +55,7 @@ public class Optionals
 }
 
 /// <summary>
-/// 悬浮红包
+/// A floating red packet.
 /// </summary>
 public class FloatCoinListItem
 {

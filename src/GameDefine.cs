@@ -1,5 +1,6 @@
 /// <summary>
-/// 界面名：既是 Resources/UIView_Perfabs 下的预制体名，也是显示出来的界面物体名。
+/// View names: each is both the prefab name under Resources/UIView_Perfabs and the name of
+/// the shown view object.
 /// </summary>
 public class UIViewName
 {
@@ -27,7 +28,7 @@ public enum UI_Effect_Enum
 }
 
 /// <summary>
-/// 红包类型：答题红包，天降红包，在线任务红包
+/// Red packet kinds: answer, windfall, online task.
 /// </summary>
 public enum ReadPacketType
 {
@@ -37,7 +38,7 @@ public enum ReadPacketType
 }
 
 /// <summary>
-/// 谁请求的奖励：新人，连对，提示，红包弹窗
+/// Who requested the reward: new user, streak, hint, red packet popup.
 /// </summary>
 public class SendAdName
 {

@@ -3,8 +3,9 @@ using VelneDor.Api;
 using VelneDor.Platforms.iOS;
 
 /// <summary>
-/// 广告管理：在 Loading 场景里初始化广告 SDK，加载插屏、激励视频和开屏，切场景不销毁。
-/// 激励视频发奖时记下广告信息，再按请求方发出视频完成事件。
+/// Ad manager: initialises the ad SDK in the Loading scene, loads the interstitial, rewarded
+/// video and splash ads, and is kept across scene loads. When a rewarded video pays out, it
+/// records the ad's info, then broadcasts the video-finished event of the requester.
 /// </summary>
 public class MADManager : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// 音效和网络语音，两个声源挂在切场景不销毁的物体上
+/// Sound effects and the online voice: two audio sources on an object kept across scene loads.
 /// </summary>
 public class MAudioManager
 {

@@ -5,8 +5,9 @@ using UnityEngine;
 namespace MyProjectSpace.MySpace
 {
     /// <summary>
-    /// 全局事件：每个名字一个静态事件对象。订阅不重复，返回的句柄 Release 后取消订阅；
-    /// 广播时按处理函数列表的副本调用，处理函数可以在执行中取消自己。
+    /// Global events: one static event object per name. A handler is subscribed once, and
+    /// releasing the returned handle unsubscribes it. A broadcast calls a copy of the handler
+    /// list, so a handler may unsubscribe itself while it runs.
     /// </summary>
     public class MEventControl
     {
@@ -51,7 +52,7 @@ namespace MyProjectSpace.MySpace
     }
 
     /// <summary>
-    /// 订阅句柄
+    /// Subscription handle.
     /// </summary>
     public class MEventHandle
     {

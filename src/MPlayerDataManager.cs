@@ -1,5 +1,5 @@
 /// <summary>
-/// 玩家数据
+/// Player data.
 /// </summary>
 public class MPlayerDataManager
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 对象池：预先生成隐藏的副本，取一个隐藏的出来用
+/// Object pools: hidden copies are made in advance, and a hidden one is taken out for use.
 /// </summary>
 public class MPools
 {

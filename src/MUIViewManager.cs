@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 界面管理：从 Resources/UIView_Perfabs 实例化到场景的 Canvas 下，按显示顺序入栈
+/// View manager: instantiates views from Resources/UIView_Perfabs under the scene's Canvas and
+/// stacks them in the order shown.
 /// </summary>
 public class MUIViewManager
 {

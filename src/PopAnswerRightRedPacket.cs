@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 红包弹窗：答题红包、天降红包、在线任务红包共用
+/// Red packet popup, shared by the answer, windfall and online-task red packets.
 /// </summary>
 public class PopAnswerRightRedPacket : MonoBehaviour
 {

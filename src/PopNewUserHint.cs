@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 新手提示弹窗，关闭后引导点击答案
+/// New player hint popup. Closing it starts the guide to tap an answer.
 /// </summary>
 public class PopNewUserHint : MonoBehaviour
 {

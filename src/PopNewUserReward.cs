@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 新人奖励弹窗
+/// New user reward popup.
 /// </summary>
 public class PopNewUserReward : MonoBehaviour
 {

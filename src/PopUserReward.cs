@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 领奖页(连对红包)
+/// Reward page (streak red packet).
 /// </summary>
 public class PopUserReward : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 新手引导的高亮框，移到目标上并和目标一样大
+/// Highlight frame of the new player guide: it moves onto the target and takes its size.
 /// </summary>
 public class RectGuidanceController : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 悬浮红包
+/// Floating red packet.
 /// </summary>
 public class SuspendRedPacket : MonoBehaviour
 {

@@ -1,5 +1,8 @@
 using System;
 
+/// <summary>
+/// Unix timestamps for the API requests.
+/// </summary>
 public class TimeFormatTools
 {
     /// <summary>

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 和安卓层通信：安卓上调用 Activity 的方法，其他平台由游戏自己给出
+/// Talks to the Android layer: on Android it calls the activity's methods; on other platforms
+/// the game answers itself.
 /// </summary>
 public class UnityToJava
 {

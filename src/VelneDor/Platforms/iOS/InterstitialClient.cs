@@ -249,7 +249,7 @@ namespace VelneDor.Platforms.iOS
         }
 
         /// <summary>
-        /// The finalizer runs the same path as Dispose.
+        /// The finalizer runs only if Dispose was never called.
         /// </summary>
         ~InterstitialClient()
         {

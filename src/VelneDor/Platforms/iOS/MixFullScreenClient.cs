@@ -144,8 +144,8 @@ namespace VelneDor.Platforms.iOS
         }
 
         /// <summary>
-        /// Dispose also runs from the finalizer. It frees the GCHandle, so native callbacks must
-        /// not arrive after this point.
+        /// It frees the GCHandle, so native callbacks must not arrive after this point. The
+        /// finalizer runs only if Dispose was never called.
         /// </summary>
         public void Dispose()
         {

@@ -166,8 +166,8 @@ namespace VelneDor.Platforms.iOS
         }
 
         /// <summary>
-        /// Dispose also runs from the finalizer. After the GCHandle is freed, callbacks can no
-        /// longer find this instance.
+        /// After the GCHandle is freed, callbacks can no longer find this instance. The
+        /// finalizer runs only if Dispose was never called.
         /// </summary>
         public void Dispose()
         {
