@@ -125,7 +125,7 @@ static class Program
         return true;
     }
 
-    /// <summary>Taps the close button of the top view; a view without a script of its own is closed as its script would.</summary>
+    /// <summary>Taps the close button of the top view.</summary>
     static void Close()
     {
         GameObject top = MUIViewManager.GetInstance().Get_CurrentShowUI();
@@ -134,9 +134,7 @@ static class Program
             Console.WriteLine("no view is open");
             return;
         }
-        Button close = top.transform.Find("Close").GetComponent<Button>();
-        if (close.onClick.GetPersistentEventCount() > 0) EngineHost.Click(close.gameObject);
-        else MUIViewManager.GetInstance().Hide_Current_UIView(UI_Enum.POP, UI_Effect_Enum.NORMAL);
+        EngineHost.Click(top.transform.Find("Close").gameObject);
         EngineHost.Run(TapTime, FrameTime);
     }
 

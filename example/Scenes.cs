@@ -20,10 +20,10 @@ static class Scenes
         ViewPrefab(UIViewName.NewUserReward, "新人奖励", typeof(PopNewUserReward));
         ViewPrefab(UIViewName.UserRewardPage, "连对红包奖励", typeof(PopUserReward));
         ViewPrefab(UIViewName.NewUserHint, "答对题目领红包,点击正确答案", typeof(PopNewUserHint));
-        ViewPrefab(UIViewName.WrongAnswer, "答错了", null);
-        ViewPrefab(UIViewName.WithDraw, "提现", null);
-        ViewPrefab(UIViewName.ZhuXiao, "注销账号", null);
-        ViewPrefab(UIViewName.RedPacketFullView, "红包群", null);
+        ViewPrefab(UIViewName.WrongAnswer, "答错了", typeof(PopCommon));
+        ViewPrefab(UIViewName.WithDraw, "提现", typeof(PopCommon));
+        ViewPrefab(UIViewName.ZhuXiao, "注销账号", typeof(PopCommon));
+        ViewPrefab(UIViewName.RedPacketFullView, "红包群", typeof(PopCommon));
         EngineHost.BuildPrefab("UIView_Perfabs/BarragePer", () =>
         {
             GameObject go = UI("BarragePer", null, 0, 0, 200, 60);
@@ -98,7 +98,7 @@ static class Scenes
             go.AddComponent<Image>().sprite = Blank("pop_bg");
             Label("Title", go.transform, 0, 300, title);
             Text reward = Label("Reward", go.transform, 0, 100, "");
-            Component s = script == null ? null : go.AddComponent(script);
+            Component s = go.AddComponent(script);
             if (s is PopAnswerRightRedPacket) ((PopAnswerRightRedPacket)s).BonusText = reward;
             if (s is PopAnswerRightRedPacket) Btn("Get", go.transform, 0, -150, "领取", s, "Btn_Get");
             if (s is PopNewUserReward) ((PopNewUserReward)s).RewardText = reward;

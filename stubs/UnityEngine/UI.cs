@@ -91,7 +91,6 @@ namespace UnityEngine.Events
         internal class PersistentCall { public Object target; public string method; public object argument; public bool hasArgument; }
         internal List<PersistentCall> calls = new List<PersistentCall>();
 
-        public int GetPersistentEventCount() { return calls.Count; }
 
         /// <summary>Not Unity API at run time: what the scene file holds for a wired call.</summary>
         public void AddPersistentListener(Object target, string methodName)
@@ -199,7 +198,6 @@ namespace UnityEngine.UI
 
         public Color color { get { return mColor; } set { mColor = value; dirty = true; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual void SetVerticesDirty() { dirty = true; }
 
         internal bool customMesh
         {
