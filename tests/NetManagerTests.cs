@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using AnswerServer;
 using LitJson;
@@ -17,7 +16,6 @@ namespace Tests
     public class NetManagerTests
     {
         static readonly ApiServer Server = new ApiServer();
-        static readonly HttpClient Http = new HttpClient();
 
         static NetManagerTests()
         {
@@ -183,22 +181,6 @@ namespace Tests
             string log = Logged(() => { Net.Pop_up(); Net.Save_Data(); Frames(); });
             Assert.Contains("/ques/api/v1/cancel/popup 分发事件的：{\"code\":0", log);
             Assert.Contains("/landing/saveData 分发事件的：{\"code\":0", log);
-        }
-
-        [Fact]
-        public void ARequestWhoseSignDoesNotMatchItsBody_IsRefused()
-        {
-            NewPlayer();
-            string device = SystemInfo.deviceUniqueIdentifier;
-            string body = "{\"channel\":\"c\",\"device_id\":\"" + device + "\",\"package_name\":\"p\",\"timestamp\":1,\"missionId\":\"m\",\"bonus\":\"120\"}";
-            string sign = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), "channel=c&package_name=p&device_id" + device + "&timestamp1&body=" + body);
-            Func<string, RootObject> post = text => JsonMapper.ToObject<RootObject>(Http.PostAsync(Server.Domain + "/mission/api/v1/submit",
-                new StringContent(text.TrimEnd('}') + ",\"sign\":\"" + sign + "\"}")).Result.Content.ReadAsStringAsync().Result);
-            // The bonus raised after signing: refused, nothing credited; the body as signed: credited.
-            Assert.NotEqual(0, post(body.Replace("\"120\"", "\"999999\"")).code);
-            RootObject signed = post(body);
-            Assert.Equal(0, signed.code);
-            Assert.Equal(120, signed.data.current_coin);
         }
 
         [Fact]

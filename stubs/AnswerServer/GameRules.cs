@@ -36,7 +36,6 @@ namespace AnswerServer
             {
                 { RegisterPath, (r, u) => Reply.Ok(Profile(u)) },
                 { "/app_login/api/v1/bind", Bind },
-                { "/app_login/api/v1/bind_check", (r, u) => Reply.Ok(Reply.Obj("isBind", u.WechatOpenid != "", "wechat_openid", u.WechatOpenid)) },
                 { UnBindPath, UnBind },
                 { "/app_login/api/v1/logout", (r, u) => Reply.Ok(Reply.Obj()) },
                 { "/ques/api/v1/home/page", Page },
@@ -290,7 +289,6 @@ namespace AnswerServer
                 u.TipVideos++;
                 return Reply.Ok(Reply.Obj("tips", "已为你排除错误答案", "missionId", u.TipVideos % 3 == 0 ? OnlineMission : ""));
             }
-            u.OtherVideos++;
             return Reply.Ok(Reply.Obj("tips", "", "missionId", ""));
         }
 

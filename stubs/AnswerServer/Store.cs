@@ -21,7 +21,6 @@ namespace AnswerServer
         public int CorrectCount;
         public int Streak;
         public int TipVideos;
-        public int OtherVideos;
         public int Withdrawn;
     }
 

@@ -33,11 +33,6 @@ namespace DG.Tweening
         {
             if (killed) return;
             killed = true;
-            if (complete)
-            {
-                Apply(EndProgress());
-                if (onComplete != null) onComplete();
-            }
         }
 
         /// <summary>Rewinds to the start value and plays again, after the delay when includeDelay is set.</summary>
@@ -69,8 +64,6 @@ namespace DG.Tweening
         {
             return Eased(loopType == LoopType.Yoyo && loopIndex % 2 == 1 ? 1 - p : p);
         }
-
-        float EndProgress() { return Progress(Math.Max(loops, 1) - 1, 1); }
 
         internal void Tick(float dt)
         {
@@ -124,7 +117,6 @@ namespace DG.Tweening
         public Tweener ChangeStartValue(object newStartValue, float newDuration = -1)
         {
             if (newStartValue is Vector3) start = (Vector3)newStartValue;
-            else if (newStartValue is float) start = new Vector4((float)newStartValue, 0, 0, 0);
             startSet = true;
             if (newDuration > 0) duration = newDuration;
             return this;

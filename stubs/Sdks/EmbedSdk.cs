@@ -1,5 +1,4 @@
-// Stand-in for the analytics SDK (EmbedSdk): each report is logged and kept in a list.
-using System.Collections.Generic;
+// Stand-in for the analytics SDK (EmbedSdk): each report is logged.
 using UnityEngine;
 
 namespace EmbedSdk.Api
@@ -7,11 +6,9 @@ namespace EmbedSdk.Api
     public class Embed
     {
         public static readonly Embed Instance = new Embed();
-        public readonly List<string> Reports = new List<string>();
 
         void Report(string line)
         {
-            Reports.Add(line);
             Debug.Log("Embed." + line);
         }
 

@@ -8,11 +8,6 @@ namespace VelneDor.Api
     {
         private readonly List<string> mConfigs = new List<string>();
 
-        public void Add(string config)
-        {
-            mConfigs.Add(config);
-        }
-
         public List<string> GetConfigs()
         {
             return mConfigs;

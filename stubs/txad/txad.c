@@ -60,7 +60,7 @@ struct AdUnit {
     char *name, *id; int ad_type; LoadMode *load_mode; int banner_size, refresh_interval;
     RewardItem *reward; Segment *segment; LineItemArray line_items;
 };
-typedef struct { int kind; char *name; unsigned areas; } Layout;
+typedef struct { int kind; char *name; } Layout;
 typedef struct { int kind; int count; char **items; } Configs;
 
 /* The built-in configuration: one ad unit per ad type, each with a waterfall of two line items. */
@@ -91,10 +91,6 @@ static AdUnit units[4] = {
 
 /* Global settings. */
 static char *app_id, *test_server;
-static int gdpr_consent, log_enable, test_mode, network_debug_all, network_test_all, pause_on_background;
-static int network_debug[8], network_test[8];
-static Configs *global_configs;
-static Segment *global_segment;
 static int (*global_filter)(void *line_item);
 
 typedef void (*ItemCallback)(void *client, void *line_item);
@@ -112,10 +108,6 @@ typedef struct {
     int (*filter)(void *client, void *line_item);
     int ready;
     LineItem *ready_item, *shown_item;
-    float width, height;
-    int muted, banner_size, position, x, y;
-    Layout *layout;
-    Configs *configs;
 } Ad;
 
 static Ad *ad_create(int type, void *client, const char *unit_id)
@@ -230,17 +222,17 @@ void TXADRelease(void *obj)
 
 /* ---- global settings ---- */
 void TXADInit(const char *id) { LOG("\"%s\"", S(id)); free(app_id); app_id = heap_copy(id); }
-void TXADSetGdprConsent(int consent) { LOG("%d", consent); gdpr_consent = consent; }
-void TXADSetLogEnable(int enable) { LOG("%d", enable); log_enable = enable; }
-void TXADSetTestMode(int mode) { LOG("%d", mode); test_mode = mode; }
+void TXADSetGdprConsent(int consent) { LOG("%d", consent); }
+void TXADSetLogEnable(int enable) { LOG("%d", enable); }
+void TXADSetTestMode(int mode) { LOG("%d", mode); }
 void TXADSetTestServer(const char *server) { LOG("\"%s\"", S(server)); free(test_server); test_server = heap_copy(server); }
-void TXADSetGlobalNetworkDebugMode(int mode) { LOG("%d", mode); network_debug_all = mode; }
-void TXADSetNetworkDebugMode(int network, int mode) { LOG("%d, %d", network, mode); if (network >= 0 && network < 8) network_debug[network] = mode; }
-void TXADSetGlobalNetworkTestMode(int mode) { LOG("%d", mode); network_test_all = mode; }
-void TXADSetNetworkTestMode(int network, int mode) { LOG("%d, %d", network, mode); if (network >= 0 && network < 8) network_test[network] = mode; }
-void TXADSetiOSAppPauseOnBackground(int pause) { LOG("%d", pause); pause_on_background = pause; }
-void TXADSetGlobalNetworkConfigs(Configs *configs) { LOG("%p", (void *)configs); global_configs = configs; }
-void TXADSetSegment(Segment *seg) { LOG("%p", (void *)seg); global_segment = seg; }
+void TXADSetGlobalNetworkDebugMode(int mode) { LOG("%d", mode); }
+void TXADSetNetworkDebugMode(int network, int mode) { LOG("%d, %d", network, mode); }
+void TXADSetGlobalNetworkTestMode(int mode) { LOG("%d", mode); }
+void TXADSetNetworkTestMode(int network, int mode) { LOG("%d, %d", network, mode); }
+void TXADSetiOSAppPauseOnBackground(int pause) { LOG("%d", pause); }
+void TXADSetGlobalNetworkConfigs(Configs *configs) { LOG("%p", (void *)configs); }
+void TXADSetSegment(Segment *seg) { LOG("%p", (void *)seg); }
 void TXADSetLineItemFilterCallback(int (*filter)(void *)) { LOG("%s", filter ? "filter" : "NULL"); global_filter = filter; }
 
 /* A stable uid: a hash of the app id. */
@@ -271,15 +263,15 @@ int TXADScreen_IsTablet(void) { LOG(""); return 0; }
 #define AD_READY_ITEM(fn) \
     LineItem *fn(Ad *ad) { LOG("%p", (void *)ad); return ad ? ad->ready_item : NULL; }
 #define AD_MUTED(fn) \
-    void fn(Ad *ad, int muted) { LOG("%p, %d", (void *)ad, muted); if (ad) ad->muted = muted; }
+    void fn(Ad *ad, int muted) { LOG("%p, %d", (void *)ad, muted); }
 #define AD_EXPRESS_SIZE(fn) \
-    void fn(Ad *ad, float w, float h) { LOG("%p, %g, %g", (void *)ad, w, h); if (ad) { ad->width = w; ad->height = h; } }
+    void fn(Ad *ad, float w, float h) { LOG("%p, %g, %g", (void *)ad, w, h); }
 #define AD_BANNER_SIZE(fn) \
-    void fn(Ad *ad, int size) { LOG("%p, %d", (void *)ad, size); if (ad) ad->banner_size = size; }
+    void fn(Ad *ad, int size) { LOG("%p, %d", (void *)ad, size); }
 #define AD_LAYOUT(fn) \
-    void fn(Ad *ad, Layout *layout) { LOG("%p, %p", (void *)ad, (void *)layout); if (ad) ad->layout = layout; }
+    void fn(Ad *ad, Layout *layout) { LOG("%p, %p", (void *)ad, (void *)layout); }
 #define AD_CONFIGS(fn) \
-    void fn(Ad *ad, Configs *configs) { LOG("%p, %p", (void *)ad, (void *)configs); if (ad) ad->configs = configs; }
+    void fn(Ad *ad, Configs *configs) { LOG("%p, %p", (void *)ad, (void *)configs); }
 #define AD_FILTER(fn) \
     void fn(Ad *ad, int (*filter)(void *, void *)) { LOG("%p, %s", (void *)ad, filter ? "filter" : "NULL"); if (ad) ad->filter = filter; }
 
@@ -350,9 +342,9 @@ AD_READY_ITEM(TXADGetMixViewAdReadyLineItem)
 AD_CALL(TXADShowMixView, ad_show)
 AD_SHOW_SCENE(TXADShowMixViewWithSceneId)
 AD_CALL(TXADHideMixViewAd, ad_hide)
-void TXADSetMixViewAdPosition(Ad *ad, int pos) { LOG("%p, %d", (void *)ad, pos); if (ad) { ad->position = pos; ad->x = ad->y = 0; } }
-void TXADSetMixViewAdPositionWithPos(Ad *ad, int x, int y) { LOG("%p, %d, %d", (void *)ad, x, y); if (ad) { ad->position = 0; ad->x = x; ad->y = y; } }
-void TXADSetMixViewAdPositionRelative(Ad *ad, int pos, int x, int y) { LOG("%p, %d, %d, %d", (void *)ad, pos, x, y); if (ad) { ad->position = pos; ad->x = x; ad->y = y; } }
+void TXADSetMixViewAdPosition(Ad *ad, int pos) { LOG("%p, %d", (void *)ad, pos); }
+void TXADSetMixViewAdPositionWithPos(Ad *ad, int x, int y) { LOG("%p, %d, %d", (void *)ad, x, y); }
+void TXADSetMixViewAdPositionRelative(Ad *ad, int pos, int x, int y) { LOG("%p, %d, %d, %d", (void *)ad, pos, x, y); }
 AD_CALL(TXADDestroyMixViewAd, ad_destroy)
 
 /* Mix full screen */
@@ -391,20 +383,20 @@ Layout *TXADCreateNativeAdLayout(const char *name)
     }
     return layout;
 }
-#define AREA(fn, bit) void fn(Layout *l) { LOG("%p", (void *)l); if (l) l->areas |= 1u << bit; }
-AREA(TXADAddInteractiveAreaTitle, 0)
-AREA(TXADAddInteractiveAreaSubTitle, 1)
-AREA(TXADAddInteractiveAreaBody, 2)
-AREA(TXADAddInteractiveAreaAdvertiser, 3)
-AREA(TXADAddInteractiveAreaCallToAction, 4)
-AREA(TXADAddInteractiveAreaIcon, 5)
-AREA(TXADAddInteractiveAreaMediaView, 6)
-AREA(TXADAddInteractiveAreaAdChoices, 7)
-AREA(TXADAddInteractiveAreaRatingView, 8)
-AREA(TXADAddInteractiveAreaRatingLabel, 9)
-AREA(TXADAddInteractiveAreaPrice, 10)
-AREA(TXADAddInteractiveAreaStore, 11)
-AREA(TXADAddInteractiveAreaRootView, 12)
+#define AREA(fn) void fn(Layout *l) { LOG("%p", (void *)l); }
+AREA(TXADAddInteractiveAreaTitle)
+AREA(TXADAddInteractiveAreaSubTitle)
+AREA(TXADAddInteractiveAreaBody)
+AREA(TXADAddInteractiveAreaAdvertiser)
+AREA(TXADAddInteractiveAreaCallToAction)
+AREA(TXADAddInteractiveAreaIcon)
+AREA(TXADAddInteractiveAreaMediaView)
+AREA(TXADAddInteractiveAreaAdChoices)
+AREA(TXADAddInteractiveAreaRatingView)
+AREA(TXADAddInteractiveAreaRatingLabel)
+AREA(TXADAddInteractiveAreaPrice)
+AREA(TXADAddInteractiveAreaStore)
+AREA(TXADAddInteractiveAreaRootView)
 
 /* ---- network configs: each config is a string, kept as a copy ---- */
 Configs *TXADCreateNetworkConfigs(void)
