@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A view whose only job is to close: wrong answer, withdraw, cancel account, red packet group
+/// A view whose only job is to close: wrong answer, withdraw, cancel account, red packet group.
 /// </summary>
 public class PopCommon : MonoBehaviour
 {
