@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using AnswerServer;
 using UnityEngine;
-using UnityEngine.UI;
 
 static class Program
 {
@@ -88,10 +87,10 @@ static class Program
                 EngineHost.Run(F(w[1]), FrameTime);
                 return true;
             case "close":
-                Close();
+                TapTopView("Close");
                 return true;
             case "get":
-                Get();
+                TapTopView("Get");
                 return true;
             case "drag":
                 Vector2 from = new Vector2(F(w[1]), F(w[2])), to = new Vector2(F(w[3]), F(w[4]));
@@ -125,30 +124,17 @@ static class Program
         return true;
     }
 
-    /// <summary>Taps the close button of the top view.</summary>
-    static void Close()
+    /// <summary>Taps a button of the top view: its close button, or the claim button of a red packet popup.</summary>
+    static void TapTopView(string button)
     {
         GameObject top = MUIViewManager.GetInstance().Get_CurrentShowUI();
-        if (top == null)
+        Transform target = top == null ? null : top.transform.Find(button);
+        if (target == null)
         {
-            Console.WriteLine("no view is open");
+            Console.WriteLine("no open view has a " + button + " button");
             return;
         }
-        EngineHost.Click(top.transform.Find("Close").gameObject);
-        EngineHost.Run(TapTime, FrameTime);
-    }
-
-    /// <summary>Taps the claim button of the top view, a red packet popup.</summary>
-    static void Get()
-    {
-        GameObject top = MUIViewManager.GetInstance().Get_CurrentShowUI();
-        Transform get = top == null ? null : top.transform.Find("Get");
-        if (get == null)
-        {
-            Console.WriteLine("no red packet popup is open");
-            return;
-        }
-        EngineHost.Click(get.gameObject);
+        EngineHost.Click(target.gameObject);
         EngineHost.Run(TapTime, FrameTime);
     }
 
