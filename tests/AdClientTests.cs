@@ -126,6 +126,36 @@ namespace Tests
             ad.LoadAd();
             Assert.Equal(1, loads);
             ad.Destroy();
+
+            // A second Dispose must not free the handle that a later client now holds.
+            var first = new InterstitialClient("inter");
+            first.Dispose();
+            var later = new InterstitialClient("inter");
+            later.OnAdLoaded += (sender, e) => loads++;
+            first.Dispose();
+            later.LoadAd();
+            Assert.Equal(2, loads);
+            var view = new MixViewClient("mixview");
+            view.Dispose();
+            var laterView = new MixViewClient("mixview");
+            laterView.OnAdLoaded += (sender, e) => loads++;
+            view.Dispose();
+            laterView.LoadAd();
+            Assert.Equal(3, loads);
+            var full = new MixFullScreenClient("mixfull");
+            full.Dispose();
+            var laterFull = new MixFullScreenClient("mixfull");
+            laterFull.OnAdLoaded += (sender, e) => loads++;
+            full.Dispose();
+            laterFull.LoadAd();
+            Assert.Equal(4, loads);
+            var video = new RewardedVideoClient("reward");
+            video.Dispose();
+            var laterVideo = new RewardedVideoClient("reward");
+            laterVideo.OnAdLoaded += (sender, e) => loads++;
+            video.Dispose();
+            laterVideo.LoadAd();
+            Assert.Equal(5, loads);
         }
 
         [Fact]

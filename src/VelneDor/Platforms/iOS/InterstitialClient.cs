@@ -244,7 +244,11 @@ namespace VelneDor.Platforms.iOS
         public void Dispose()
         {
             Destroy();
-            ((GCHandle)mInterstitialClientPtr).Free();
+            if (mInterstitialClientPtr != IntPtr.Zero)
+            {
+                ((GCHandle)mInterstitialClientPtr).Free();
+                mInterstitialClientPtr = IntPtr.Zero;
+            }
             GC.SuppressFinalize(this);
         }
 

@@ -150,7 +150,11 @@ namespace VelneDor.Platforms.iOS
         public void Dispose()
         {
             Destroy();
-            ((GCHandle)mMixFullScreenClientPtr).Free();
+            if (mMixFullScreenClientPtr != IntPtr.Zero)
+            {
+                ((GCHandle)mMixFullScreenClientPtr).Free();
+                mMixFullScreenClientPtr = IntPtr.Zero;
+            }
             GC.SuppressFinalize(this);
         }
 

@@ -172,7 +172,11 @@ namespace VelneDor.Platforms.iOS
         public void Dispose()
         {
             Destroy();
-            ((GCHandle)mMixViewClientPtr).Free();
+            if (mMixViewClientPtr != IntPtr.Zero)
+            {
+                ((GCHandle)mMixViewClientPtr).Free();
+                mMixViewClientPtr = IntPtr.Zero;
+            }
             GC.SuppressFinalize(this);
         }
 

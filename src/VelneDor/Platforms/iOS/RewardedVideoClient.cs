@@ -171,7 +171,11 @@ namespace VelneDor.Platforms.iOS
             // Destroy runs before the handle is freed so that native teardown happens while the
             // handle is still valid.
             Destroy();
-            ((GCHandle)mRewardedVideoClientPtr).Free();
+            if (mRewardedVideoClientPtr != IntPtr.Zero)
+            {
+                ((GCHandle)mRewardedVideoClientPtr).Free();
+                mRewardedVideoClientPtr = IntPtr.Zero;
+            }
             // The finalizer is suppressed so a later collection does not repeat Destroy and Free
             // on the freed handle.
             GC.SuppressFinalize(this);
