@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Scenes
+public static class Scenes
 {
     public static void Register()
     {

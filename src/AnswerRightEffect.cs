@@ -67,9 +67,10 @@ public class AnswerRightEffect : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Only this subscription is released; the other three made in Start stay registered after
-        // this object is destroyed.
         MEventControl.MShowAnswerRightEffet.Subscribe(ShowRightAnswerEffet).Release();
+        MEventControl.MSuspendEffet.Subscribe(SuspendEffect).Release();
+        MEventControl.MSuspendPos.Subscribe(OnSetSuspendPos).Release();
+        MEventControl.MEndPosChange.Subscribe(ChangeEndPos).Release();
     }
 
     public void ChangeEndPos(GameObject endPosT)
@@ -352,7 +353,7 @@ public class AnswerRightEffect : MonoBehaviour
         pos = pos * range + obj.transform.position;
         if (aspectRatio < 0.5f)
         {
-            if (pos.x <= -1.5f * range || pos.x <= 1.5f * range)
+            if (pos.x <= -1.5f * range || pos.x >= 1.5f * range)
             {
                 pos.x = Mathf.Clamp(pos.x, -1.85f, 1.95f);
             }

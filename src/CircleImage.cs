@@ -30,12 +30,11 @@ public class CircleImage : Image
         float uvScaleY = (v.w - v.y) / h;
 
         float tt = 2 * Mathf.PI / segementCount;
-        // Radius is pivot.x times width, which gives half the width only with a centred pivot;
-        // height has no effect on it.
-        float r = rectTransform.pivot.x * w;
+        // The circle is centred in the rect and fits its shorter side, whatever the pivot.
+        float r = Mathf.Min(w, h) * 0.5f;
 
         UIVertex vertex = new UIVertex();
-        vertex.position = Vector2.zero;
+        vertex.position = rectTransform.rect.center;
         vertex.color = color;
         vertex.uv0 = new Vector2(uvCenterX, uvCenterY);
         vertexHelper.AddVert(vertex);

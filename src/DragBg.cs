@@ -81,7 +81,7 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
                 if (mCanvasRender == RenderMode.ScreenSpaceCamera)
                 {
                     SetDragRangeTWo();
-                    panelRectTransform.localPosition = DragRangeLimit(globalMousePos + offset, eventData.pressEventCamera);
+                    panelRectTransform.localPosition = DragRangeLimit(RectTransformUtility.WorldToScreenPoint(eventData.pressEventCamera, globalMousePos + offset), eventData.pressEventCamera);
                 }
                 else
                 {
@@ -103,30 +103,31 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
         {
             float widthOffset = 0;
             float hightOffset = 0;
+            float scale = transform.localScale.x;
 
             // Example: a 2400 wide panel on a 1920 wide screen gives widthOffset 480, so the range
             // grows by 480 on each side.
-            if (panelRectTransform.rect.width > Screen.width)
+            if (panelRectTransform.rect.width * scale > Screen.width)
             {
-                widthOffset = panelRectTransform.rect.width - Screen.width;
+                widthOffset = panelRectTransform.rect.width * scale - Screen.width;
             }
 
-            if (panelRectTransform.rect.height > Screen.height)
+            if (panelRectTransform.rect.height * scale > Screen.height)
             {
-                hightOffset = panelRectTransform.rect.height - Screen.height;
+                hightOffset = panelRectTransform.rect.height * scale - Screen.height;
             }
             // PCScale * width /2  
             minX = container.position.x - container.pivot.x * container.rect.width  //pivot表面子物体X方向上中心点占父物体的百分点，width父物体的宽度
-                + panelRectTransform.rect.width * panelRectTransform.pivot.x - widthOffset; //panelRectTransform为覆盖后物体
+                + panelRectTransform.rect.width * scale * panelRectTransform.pivot.x - widthOffset; //panelRectTransform为覆盖后物体
 
             maxX = container.position.x + (1 - container.pivot.x) * container.rect.width  //pivot表面子物体X方向上中心点占父物体的百分点，width父物体的宽度
-                - panelRectTransform.rect.width * (1 - panelRectTransform.pivot.x) + widthOffset; //panelRectTransform为覆盖后物体
+                - panelRectTransform.rect.width * scale * (1 - panelRectTransform.pivot.x) + widthOffset; //panelRectTransform为覆盖后物体
 
             minY = container.position.y - container.pivot.y * container.rect.height  //pivot表面子物体Y方向上中心点占父物体的百分点，height父物体的高度
-                + panelRectTransform.rect.height * panelRectTransform.pivot.y - hightOffset; //panelRectTransform为覆盖后物体
+                + panelRectTransform.rect.height * scale * panelRectTransform.pivot.y - hightOffset; //panelRectTransform为覆盖后物体
 
             maxY = container.position.y + (1 - container.pivot.y) * container.rect.height  //pivot表面子物体Y方向上中心点占父物体的百分点，height父物体的高度
-                - panelRectTransform.rect.height * (1 - panelRectTransform.pivot.y) + hightOffset; ; //panelRectTransform为覆盖后物体
+                - panelRectTransform.rect.height * scale * (1 - panelRectTransform.pivot.y) + hightOffset; ; //panelRectTransform为覆盖后物体
         }
         else
         { 
@@ -159,8 +160,8 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
 
 
     /// <summary>
-    /// Same bounds as SetDragRange, but for a camera canvas: panel size is scaled, and without a
-    /// container the range is centred on zero to match parent local coordinates.
+    /// Same bounds as SetDragRange, but for a camera canvas: without a container the range is
+    /// centred on zero to match parent local coordinates.
     /// </summary>
     private void SetDragRangeTWo()
     {
@@ -412,7 +413,7 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
                 if (mCanvasRender == RenderMode.ScreenSpaceCamera)
                 {
                     SetDragRangeTWo();
-                    panelRectTransform.localPosition = DragRangeLimit(panelRectTransform.position, null);
+                    panelRectTransform.localPosition = DragRangeLimit(RectTransformUtility.WorldToScreenPoint(mCanvas.worldCamera, panelRectTransform.position), mCanvas.worldCamera);
                 }
                 else
                 {
@@ -459,7 +460,7 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
                 if (mCanvasRender == RenderMode.ScreenSpaceCamera)
                 {
                     SetDragRangeTWo();
-                    panelRectTransform.localPosition = DragRangeLimit(panelRectTransform.position, null);
+                    panelRectTransform.localPosition = DragRangeLimit(RectTransformUtility.WorldToScreenPoint(mCanvas.worldCamera, panelRectTransform.position), mCanvas.worldCamera);
                 }
                 else
                 {
@@ -479,7 +480,7 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
                 if (mCanvasRender == RenderMode.ScreenSpaceCamera)
                 {
                     SetDragRangeTWo();
-                    panelRectTransform.localPosition = DragRangeLimit(panelRectTransform.position, null);
+                    panelRectTransform.localPosition = DragRangeLimit(RectTransformUtility.WorldToScreenPoint(mCanvas.worldCamera, panelRectTransform.position), mCanvas.worldCamera);
                 }
                 else
                 {

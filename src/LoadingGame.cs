@@ -220,4 +220,10 @@ public class LoadingGame : MonoBehaviour
     {
         MEventControl.MBind.Subscribe(DoVxBind).Release();
     }
+
+    private void OnDestroy()
+    {
+        MEventControl.MRegiset.Subscribe(DoSomething).Release();
+        MEventControl.MAgreeXy.Subscribe(ChangeXy).Release();
+    }
 }

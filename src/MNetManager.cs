@@ -61,13 +61,17 @@ public class MNetManager
         else
         {
         }
+        www.Dispose();
     }
     //发送json   method：post的方式请求  参数string json:Json格式的字符串
     IEnumerator HTTP_POST(string ApiUrl, string JsonD)
     {
         Debug.Log("ApiUrl：" + ApiUrl + "--mmmmmm发过去的参数：" + JsonD);
+        // The reply is routed by what this request was sent for, not by a later request.
+        string who = whosendSum, mission = teShuchuLi;
+        int statu = bindStatu;
         string url = Domain + ApiUrl;
-        byte[] bytes = Encoding.Default.GetBytes(JsonD);
+        byte[] bytes = Encoding.UTF8.GetBytes(JsonD);
         //创建请求post对象 指定url、类型
         UnityWebRequest requestPost = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST)
         {
@@ -77,6 +81,9 @@ public class MNetManager
         };
         requestPost.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         yield return requestPost.SendWebRequest();
+        whosendSum = who;
+        teShuchuLi = mission;
+        bindStatu = statu;
         if (requestPost.isNetworkError || requestPost.isHttpError)
         {
             if (ApiUrl == register && requestPost.error == "Request timeout")
@@ -87,6 +94,14 @@ public class MNetManager
             {
                 GTips._instance.ShowInfo("超时,请重试");
             }
+            else
+            {
+                // Other errors reach the listeners as a failed reply carrying the error.
+                JsonData failed = new JsonData();
+                failed["code"] = -1;
+                failed["msg"] = requestPost.error;
+                DispatchInfo(ApiUrl, failed.ToJson());
+            }
         }
         else
         {
@@ -95,6 +110,7 @@ public class MNetManager
 
 
         }
+        requestPost.Dispose();
     }
 
     public string GetUserID()

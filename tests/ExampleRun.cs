@@ -15,7 +15,10 @@ namespace Tests
         /// <summary>What the ad SDK's native stand-in traced on stderr.</summary>
         public string Native;
 
-        public static ExampleRun Play(string commands, params string[] args)
+        public static ExampleRun Play(string commands, params string[] args) { return PlayAgainst(null, commands, args); }
+
+        /// <summary>The same, with the game posting to <paramref name="domain"/> instead of the start's own server stand-in.</summary>
+        public static ExampleRun PlayAgainst(string domain, string commands, params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
@@ -23,7 +26,8 @@ namespace Tests
             {
                 start.ArgumentList.Add(a);
             }
-            start.Environment.Remove("ANSWER_API_DOMAIN");
+            if (domain == null) start.Environment.Remove("ANSWER_API_DOMAIN");
+            else start.Environment["ANSWER_API_DOMAIN"] = domain;
             start.Environment["TXAD_STUB_LOG"] = "1";
             using (Process p = Process.Start(start))
             {

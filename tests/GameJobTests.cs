@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -49,6 +51,13 @@ namespace Tests
         {
             string[] s = ExampleRun.Play("wait 4", "--device", "").Steps;
             Assert.Contains("text=\"设备信息缺失,请重试\"", s[1]);
+            Assert.Contains("YkBtnNode", s[1]);
+            // No server listening: the failure reaches the register reply's toast too.
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            closed.Stop();
+            s = ExampleRun.PlayAgainst("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port, "wait 4").Steps;
+            Assert.Contains("text=\"Cannot connect to destination host\"", s[1]);
             Assert.Contains("YkBtnNode", s[1]);
         }
 

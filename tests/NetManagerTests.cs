@@ -15,15 +15,9 @@ namespace Tests
     // (MNetManager reads its Domain once); each reply is read from the MEventControl event it reaches.
     public class NetManagerTests
     {
-        static readonly ApiServer Server = new ApiServer();
+        static readonly ApiServer Server;
 
-        static NetManagerTests()
-        {
-            Server.Start();
-            Environment.SetEnvironmentVariable("ANSWER_API_DOMAIN", Server.Domain);
-            JsonMapper.RegisterImporter<int, string>(i => i.ToString());
-            JsonMapper.RegisterImporter<double, float>(d => (float)d);
-        }
+        static NetManagerTests() { Server = TestServer.Server; }
 
         static MNetManager Net => MNetManager.GetInstance();
 

@@ -57,7 +57,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbPOST = "POST";
@@ -88,6 +88,9 @@ namespace UnityEngine.Networking
         }
 
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
+
+        /// <summary>The handlers and their data go with the request.</summary>
+        public void Dispose() { uploadHandler = null; downloadHandler = null; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {

@@ -124,6 +124,7 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public RenderMode renderMode;
+        public Camera worldCamera;
     }
 
     /// <summary>A pixel is a world unit: screen and world points are the same.</summary>
@@ -162,6 +163,8 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(world);
             return true;
         }
+
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return worldPoint; }
     }
 
     /// <summary>Stand-in for the Android activity behind AndroidJavaClass: it answers the activity's getters and the WeChat binding, and logs the rest.</summary>

@@ -66,6 +66,7 @@ namespace UnityEngine
         public float yMin { get { return y; } }
         public float xMax { get { return x + width; } }
         public float yMax { get { return y + height; } }
+        public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
     }
 
     public struct Color
@@ -87,6 +88,7 @@ namespace UnityEngine
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
     }
 
     public static class Random
