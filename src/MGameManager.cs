@@ -256,6 +256,23 @@ public class MGameManager : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        MEventControl.MShowAnswerRightEffetButtonCanTouch.Subscribe(CanTouchNextButton).Release();
+        MEventControl.MToChooseAgain.Subscribe(ToChooseAgain).Release();
+        MEventControl.MShowAnswerView.Subscribe(ChangeMainShowView).Release();
+        MEventControl.MNewUserHint.Subscribe(NewUserHint).Release();
+        MEventControl.MPage.Subscribe(ToChangeAnswerPageData).Release();
+        MEventControl.MAnswerInfo.Subscribe(ToChangeAnswerMoudleInfo).Release();
+        MEventControl.MAnswerFinish.Subscribe(ToChangeAnswerFinish).Release();
+        MEventControl.MRequestNextQuestion.Subscribe(RequestAnswerQuestions).Release();
+        MEventControl.MRequestAnswerViewInfo.Subscribe(RequestAnswerPageInfo).Release();
+        MEventControl.Msubmit.Subscribe(UserRewardCallBack).Release();
+        MEventControl.MTiShiVideoFinsh.Subscribe(TiShiVideoFinish).Release();
+        MEventControl.MLianDuiVideoFinsh.Subscribe(LianDuiVideoFinish).Release();
+        MEventControl.MVideoFinishTeShu.Subscribe(VideoFinishCallBack).Release();
+    }
+
     public void Teee()
     {
 

@@ -71,6 +71,11 @@ public class MyView : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        MEventControl.MRefeshView.Subscribe(ReHead).Release();
+    }
+
     void ReHead()
     {
         StartCoroutine(LoadHeadImage(spHeader, MPlayerDataManager.GetInstance().UserHeadUrl));
