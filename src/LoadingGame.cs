@@ -21,7 +21,7 @@ public class LoadingGame : MonoBehaviour
     int isBingVx = -1;
     int isBingYk = -1;
 
-    private bool isTrue;
+    private bool isLoginDone;
     void Awake()
     {
         // Converters let LitJson read JSON numbers into string and float fields of RootObject.
@@ -49,7 +49,7 @@ public class LoadingGame : MonoBehaviour
         VxBtnNode.SetActive(false);
         YkBtnNode.SetActive(false);
         toggle.isOn = true;
-        MEventControl.MRegiset.AddEventHandler(DoSomething);
+        MEventControl.MRegiset.AddEventHandler(DoRegister);
         MEventControl.MBind.AddEventHandler(DoVxBind);
         MEventControl.MAgreeXy.AddEventHandler(ChangeXy);
 
@@ -108,7 +108,7 @@ public class LoadingGame : MonoBehaviour
         isBingYk = PlayerPrefs.GetInt("isBingYk");
         MNetManager.GetInstance().Register();
     }
-    //DoSomething 绑定 
+    //DoVxBind 绑定 
     void DoVxBind(string obj)
     {
         Debug.Log("mmmmmm绑定回22调了" + obj); 
@@ -133,7 +133,7 @@ public class LoadingGame : MonoBehaviour
         }
     }
 
-    void DoSomething(string obj)
+    void DoRegister(string obj)
     {
         Debug.Log("mmmmmmz这里应该不会走了你");
         RootObject m_Data = JsonMapper.ToObject<RootObject>(obj);
@@ -157,7 +157,7 @@ public class LoadingGame : MonoBehaviour
                     {
                         PlayerPrefs.SetInt("isBingYk", 1);
                         PlayerPrefs.SetInt("IsBingVx", 0);
-                        isTrue = true;
+                        isLoginDone = true;
                     }
                     else
                     {
@@ -168,7 +168,7 @@ public class LoadingGame : MonoBehaviour
                 { 
                     if (toggle.isOn)
                     {
-                        isTrue = true;
+                        isLoginDone = true;
                         SceneManager.LoadScene("Main");
                     }
 
@@ -180,7 +180,7 @@ public class LoadingGame : MonoBehaviour
                 PlayerPrefs.SetInt("isBingYk", 0);
                 // Sets the flag only; Update loads Main once the bar is full.
                 if (toggle.isOn)
-                    isTrue = true;
+                    isLoginDone = true;
             }
         }
         else
@@ -202,7 +202,7 @@ public class LoadingGame : MonoBehaviour
                
                 // Full bar without consent or a finished login swaps the bar for the login buttons
                 // instead of loading.
-                if (toggle.isOn && isTrue == true)
+                if (toggle.isOn && isLoginDone == true)
                 {
                     start = true;
                     SceneManager.LoadScene("Main");
@@ -223,7 +223,7 @@ public class LoadingGame : MonoBehaviour
 
     private void OnDestroy()
     {
-        MEventControl.MRegiset.Subscribe(DoSomething).Release();
+        MEventControl.MRegiset.Subscribe(DoRegister).Release();
         MEventControl.MAgreeXy.Subscribe(ChangeXy).Release();
     }
 }

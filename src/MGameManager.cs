@@ -36,7 +36,7 @@ public class MGameManager : MonoBehaviour
     public GameObject rectGuidanceControllerImage;
     public RectGuidanceController rectGuidanceController;
     List<GameObject> MainView = new List<GameObject>();
-    int answerCOunt = 5;//首次5次
+    int answerCount = 5;//首次5次
     int CurrentRightChoose = -1;//当前题目的正确答案
     bool CurrentCanChoose = true;//当前是否可以点击
     int CurrentWhichButton = -1;//表示点击的A还是B
@@ -100,9 +100,9 @@ public class MGameManager : MonoBehaviour
     /// </summary>
     private int CurrentLevel = 0;
 
-    float ti = 0;
-    int toucN = 0;//请求次数
-    float invaleTime = 60;//间隔时间
+    float secondTimer = 0;
+    int lockedTouchCount = 0;//请求次数
+    float intervalTime = 60;//间隔时间
 
     void Awake()
     {
@@ -147,18 +147,18 @@ public class MGameManager : MonoBehaviour
     }
     private void Update()
     {
-        ti += Time.deltaTime;
-        if (ti >= 1)
+        secondTimer += Time.deltaTime;
+        if (secondTimer >= 1)
         {
-            ti = 0;
+            secondTimer = 0;
             EndTimes++;
         }
         // Every 60 seconds, offers the online-task red packet, unless that popup is already the
         // current UI. The timer resets either way.
-        invaleTime -= Time.deltaTime;
-        if (invaleTime <= 0)
+        intervalTime -= Time.deltaTime;
+        if (intervalTime <= 0)
         {
-            invaleTime = 60;
+            intervalTime = 60;
             if (MUIViewManager.GetInstance().Get_CurrentShowUI() != null)
             {
                 if (MUIViewManager.GetInstance().Get_CurrentShowUI().name == "Pop_AnswerRightRedPacket_ZaiXian")
@@ -230,12 +230,12 @@ public class MGameManager : MonoBehaviour
         {
             //切换到红包抽现页面
             MUIViewManager.GetInstance().Show_UIViewTest(UIViewName.RedPacketFullView, UI_Enum.FULLSCREEN, UI_Effect_Enum.NORMAL);
-            // Opening the red packet page with the notice visible hides it and sets answerCOunt to
+            // Opening the red packet page with the notice visible hides it and sets answerCount to
             // 999, so the notice does not come back for the next 1000 answers.
-            if (answerCOunt < 0 && aiteIsShow == true)
+            if (answerCount < 0 && aiteIsShow == true)
             {
                 aiteImg.SetActive(false);
-                answerCOunt = 999;//超出的次数全部跳过
+                answerCount = 999;//超出的次数全部跳过
             }
         }
     }
@@ -251,8 +251,8 @@ public class MGameManager : MonoBehaviour
             // method.
             MEventControl.MNewUserHint.Subscribe(NewUserHint).Release();
             rectGuidanceControllerImage.SetActive(true);
-            var v3 = Button_ABtn.GetComponent<RectTransform>();
-            rectGuidanceController.SetTarget(v3);
+            var target = Button_ABtn.GetComponent<RectTransform>();
+            rectGuidanceController.SetTarget(target);
         }
     }
 
@@ -594,9 +594,9 @@ public class MGameManager : MonoBehaviour
         }
 
     }
-    public void CanTouchNextButton(bool cane)
+    public void CanTouchNextButton(bool canTouch)
     {
-        CurrentCanChoose = cane;
+        CurrentCanChoose = canTouch;
     }
     public void AorB_ButtonOnClick(int whichBtn)
     {
@@ -604,23 +604,23 @@ public class MGameManager : MonoBehaviour
         // Counts clicks made while the buttons are locked. After more than five such clicks, the
         // next question is re-requested, so a lost response or tween callback cannot leave the
         // buttons locked forever.
-        if (toucN > 5)
+        if (lockedTouchCount > 5)
         {
-            toucN = 0;
+            lockedTouchCount = 0;
             MNetManager.GetInstance().Info();
         }
         if (CurrentCanChoose)
         {
-            answerCOunt--;//答题次数减减<0则显示爱豆通知
-            // The idol notice appears once, after answerCOunt drops below zero. With the first
+            answerCount--;//答题次数减减<0则显示爱豆通知
+            // The idol notice appears once, after answerCount drops below zero. With the first
             // value of 5, that is the sixth counted answer. aiteIsShow keeps it from being shown
             // again.
-            if (answerCOunt < 0 && aiteIsShow == false)
+            if (answerCount < 0 && aiteIsShow == false)
             {
                 aiteImg.SetActive(true);//显示爱豆通知
                 aiteIsShow = true;
             }
-            toucN = 0;
+            lockedTouchCount = 0;
             CanTouchNextButton(false);
             if (MPlayerDataManager.GetInstance().IsNewUser == true)
             {
@@ -673,7 +673,7 @@ public class MGameManager : MonoBehaviour
         }
         else
         {
-            toucN++;
+            lockedTouchCount++;
         }
     }
 
@@ -701,7 +701,7 @@ public class MGameManager : MonoBehaviour
 
         // After a hint, only the right button stays enabled and the wrong one is greyed out.
         // TishiOrFuHuoTouch marks this question as assisted.
-        bool aTrue = (CurrentRightChoose == 1) ? true : false;
+        bool aTrue = CurrentRightChoose == 1;
         Button_ABtn.GetComponent<Button>().interactable = aTrue;
         Button_BBtn.GetComponent<Button>().interactable = !aTrue;
         if (Button_ABtn.GetComponent<Button>().interactable == true)
