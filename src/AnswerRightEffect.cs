@@ -99,11 +99,11 @@ public class AnswerRightEffect : MonoBehaviour
             {
                 endPos.transform.DOScale(1f, 0.3f);
             };
-            obj.gameObject.SetActive(false);
+            obj.SetActive(false);
         };
         // Shrinking runs alongside the 1 s move and ends at 0.9 s, so the fade finishes close to
         // arrival; scale and colour are then restored for the next pool use.
-        obj.gameObject.transform.DOScale(0.5f, 0.9f).onComplete = () =>
+        obj.transform.DOScale(0.5f, 0.9f).onComplete = () =>
         {
             obj.transform.GetComponent<UnityEngine.UI.Image>().DOFade(0f, 0.1f).onComplete = () =>
             {
@@ -158,7 +158,7 @@ public class AnswerRightEffect : MonoBehaviour
         if (eff)
         {
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
-            DG.Tweening.ShortcutExtensions.DOShakeScale(obj.transform, 1f, 1f, 10, 90f, true);
+            obj.transform.DOShakeScale(1f, 1f, 10, 90f, true);
             obj.transform.position = new Vector3(0f, 0f, 100f);
         }
         else
@@ -190,7 +190,7 @@ public class AnswerRightEffect : MonoBehaviour
 
         for (int i = 0; i < parentG.transform.childCount; i++)
         {
-            parentG.transform.GetChild(i).gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+            parentG.transform.GetChild(i).localScale = new Vector3(1f, 1f, 1f);
             parentG.transform.GetChild(i).gameObject.SetActive(false);
         }
 
@@ -360,20 +360,20 @@ public class AnswerRightEffect : MonoBehaviour
         }
 
         // Quadratic curve from spawn through pos to endPos, sampled at 120 points.
-        Vector3[] v = BezierUtils.GetBeizerList(obj.transform.position, pos, endPos.transform.position, 120);
-        float aa = 0;
+        Vector3[] path = BezierUtils.GetBeizerList(obj.transform.position, pos, endPos.transform.position, 120);
+        float angle = 0;
         // Coins heading right tilt by 0 to -90 degrees and those heading left by 0 to 90.
         if (pos.x > 0)
         {
-            aa = Random.Range(-90, 0);
+            angle = Random.Range(-90, 0);
         }
         else
         {
-            aa = Random.Range(0, 90);
+            angle = Random.Range(0, 90);
         }
         // Rotate 0.5 s, shrink 0.4 s, fade 0.1 s, matching the 1 s curve, so scale and colour are
         // reset near arrival.
-        obj.transform.DORotate(new Vector3(0f, 0f, aa), 0.5f).onComplete = () =>
+        obj.transform.DORotate(new Vector3(0f, 0f, angle), 0.5f).onComplete = () =>
         {
             obj.transform.DOScale(new Vector3(0.5f, 0.5f, 1f), 0.4f).onComplete = () =>
             {
@@ -384,7 +384,7 @@ public class AnswerRightEffect : MonoBehaviour
                 };
             };
         };
-        obj.transform.DOBezier(v, 1.0f).onComplete = () =>
+        obj.transform.DOBezier(path, 1.0f).onComplete = () =>
         {
             obj.SetActive(false);
         };

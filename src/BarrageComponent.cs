@@ -26,21 +26,21 @@ public class BarrageComponent : MonoBehaviour
 
         for (int i = 0; i < BarrageTestStr.Count; i++)
         {
-            GameObject perfag = Instantiate(MBarragePerfab, BarragNodeFarther.transform);
-            perfag.GetComponentInChildren<Text>().text = BarrageTestStr[i];
+            GameObject barrage = Instantiate(MBarragePerfab, BarragNodeFarther.transform);
+            barrage.GetComponentInChildren<Text>().text = BarrageTestStr[i];
             // The text rect is sized to its preferred width so a long string is not cut off; the
             // background is 100 units wider.
-            perfag.GetComponentInChildren<Text>().gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(CalcTextWidth(perfag.GetComponentInChildren<Text>()) * 1f,
-                perfag.GetComponentInChildren<Text>().gameObject.GetComponent<RectTransform>().sizeDelta.y);
-            RectTransform m = perfag.GetComponent<RectTransform>();
-            m.sizeDelta = new Vector2(perfag.GetComponentInChildren<Text>().gameObject.GetComponent<RectTransform>().sizeDelta.x + 100,
-                m.sizeDelta.y);
+            barrage.GetComponentInChildren<Text>().GetComponent<RectTransform>().sizeDelta = new Vector2(CalcTextWidth(barrage.GetComponentInChildren<Text>()),
+                barrage.GetComponentInChildren<Text>().GetComponent<RectTransform>().sizeDelta.y);
+            RectTransform barrageRect = barrage.GetComponent<RectTransform>();
+            barrageRect.sizeDelta = new Vector2(barrage.GetComponentInChildren<Text>().GetComponent<RectTransform>().sizeDelta.x + 100,
+                barrageRect.sizeDelta.y);
             // Offsetting by width times pivot.x puts the left edge on the right screen border,
             // assuming a centred parent.
-            Vector2 af = new Vector2(Screen.width * 0.5f + m.rect.width * m.pivot.x, Screen.height * 0.25f);
-            m.localPosition = af;
+            Vector2 startPos = new Vector2(Screen.width * 0.5f + barrageRect.rect.width * barrageRect.pivot.x, Screen.height * 0.25f);
+            barrageRect.localPosition = startPos;
 
-            StartCoroutine(MoveNextTest(m, i));
+            StartCoroutine(MoveNextTest(barrageRect, i));
         }
     }
     IEnumerator MoveNextTest(RectTransform rT, int num)

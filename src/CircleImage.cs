@@ -7,15 +7,15 @@ using UnityEngine.UI;
 /// </summary>
 public class CircleImage : Image
 {
-    int segementCount = 0;
+    int segmentCount = 0;
     int circleVertexCount = 0;
 
     protected override void OnPopulateMesh(VertexHelper vertexHelper)
     {
-        segementCount = 100;
+        segmentCount = 100;
         // One centre vertex plus 101 rim vertices; the last one meets the first at 2π to close the
         // circle.
-        circleVertexCount = segementCount + 2;
+        circleVertexCount = segmentCount + 2;
         vertexHelper.Clear();
         float w = rectTransform.rect.width;
         float h = rectTransform.rect.height;
@@ -29,7 +29,7 @@ public class CircleImage : Image
         float uvScaleX = (v.z - v.x) / w;
         float uvScaleY = (v.w - v.y) / h;
 
-        float tt = 2 * Mathf.PI / segementCount;
+        float angleStep = 2 * Mathf.PI / segmentCount;
         // The circle is centred in the rect and fits its shorter side, whatever the pivot.
         float r = Mathf.Min(w, h) * 0.5f;
 
@@ -49,7 +49,7 @@ public class CircleImage : Image
             circleVertex.color = color;
             circleVertex.uv0 = new Vector2(x * uvScaleX + uvCenterX, y * uvScaleY + uvCenterY);
             vertexHelper.AddVert(circleVertex);
-            degree += tt;
+            degree += angleStep;
         }
 
         for (int i = 1; i < circleVertexCount - 1; i++)

@@ -28,16 +28,16 @@ public class GTips : MonoBehaviour
     {
         // Each message gets its own copy of the template so overlapping toasts animate
         // independently.
-        GameObject gg = Instantiate(MaingTip);
-        gg.transform.SetParent(this.gameObject.transform);
-        gg.transform.localPosition = new Vector3(0, 0, 0);
-        gg.transform.localScale = new Vector3(1, 1, 1);
-        gg.gameObject.SetActive(true);
+        GameObject tip = Instantiate(MaingTip);
+        tip.transform.SetParent(transform);
+        tip.transform.localPosition = new Vector3(0, 0, 0);
+        tip.transform.localScale = new Vector3(1, 1, 1);
+        tip.SetActive(true);
         // DOMoveY moves to world y 1.5 over 2 seconds, the same time as the destroy delay, so the
         // copy is removed as the tween finishes.
-        gg.transform.DOMoveY(1.5f, 2);
-        gg.GetComponentInChildren<Text>().text = info;
-        StartCoroutine(IDestroy(gg));
+        tip.transform.DOMoveY(1.5f, 2);
+        tip.GetComponentInChildren<Text>().text = info;
+        StartCoroutine(IDestroy(tip));
 
     }
 

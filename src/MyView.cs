@@ -155,7 +155,7 @@ public class MyView : MonoBehaviour
     /// <summary>
     /// url加载图片
     /// </summary>
-    IEnumerator LoadHeadImage(GameObject tgg, string url)
+    IEnumerator LoadHeadImage(GameObject headNode, string url)
     {
         // A failed download leaves the current sprite unchanged; only a response with no error
         // replaces it.
@@ -164,9 +164,9 @@ public class MyView : MonoBehaviour
         if (www.error == null)
         {
             MonoBehaviour.print("---load Succeed---");
-            Texture2D tt2 = www.texture;
-            Sprite ss = Sprite.Create(tt2, new Rect(0, 0, tt2.width, tt2.height), new Vector2(0.5f, 0.5f));
-            tgg.GetComponent<CircleImage>().sprite = ss;
+            Texture2D texture = www.texture;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            headNode.GetComponent<CircleImage>().sprite = sprite;
         }
     }
 
