@@ -240,7 +240,7 @@ public class DragBg : MonoBehaviour,IDragHandler, IBeginDragHandler
     private Vector3 DragRangeLimit(Vector3 pos, Camera c = null)
     {
         Vector2 localPoint;
-        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(panelRectTransform.parent.gameObject.transform as RectTransform, pos, c ? c : null, out localPoint))
+        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(panelRectTransform.parent as RectTransform, pos, c ? c : null, out localPoint))
         {
             pos.x = Mathf.Clamp(localPoint.x, minX, maxX);
             pos.y = Mathf.Clamp(localPoint.y, minY, maxY);

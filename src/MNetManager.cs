@@ -115,8 +115,7 @@ public class MNetManager
 
     public string GetUserID()
     {
-        string json = "";
-        return json;
+        return "";
     }
     #region  注册接口
     public void Register()
@@ -132,7 +131,7 @@ public class MNetManager
         RegisterData["openudId"] = UnityToJava.GetInstance().getOpenUDID();
 
         string jsonOpen = Form_Conversion(RegisterData.ToJson());
-        string signBodyOpen = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonOpen.ToString();
+        string signBodyOpen = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonOpen;
         string Sign2Open = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyOpen);
         RegisterData["sign"] = Sign2Open;
         string Openjsn = Form_Conversion(RegisterData.ToJson());
@@ -157,7 +156,7 @@ public class MNetManager
         RegisterData["bind_code"] = bind_code;
         RegisterData["user_id"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -196,7 +195,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -216,7 +215,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -238,7 +237,7 @@ public class MNetManager
         RegisterData["level"] = MPlayerDataManager.GetInstance().GateLv;
         RegisterData["result"] = result;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -260,7 +259,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -295,7 +294,7 @@ public class MNetManager
         }
         RegisterData["ecpm"] = ecpm;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -315,7 +314,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -335,7 +334,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -359,7 +358,7 @@ public class MNetManager
         RegisterData["bizType"] = bizType;
         RegisterData["withdraw_channel"] = withdraw_channel;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -381,7 +380,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonLogout = Form_Conversion(RegisterData.ToJson());
-        string signBodyLogout = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonLogout.ToString();
+        string signBodyLogout = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonLogout;
         string Sign2Logout = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyLogout);
         RegisterData["sign"] = Sign2Logout;
         string logoutjsn = Form_Conversion(RegisterData.ToJson());
@@ -422,7 +421,7 @@ public class MNetManager
         }
         RegisterData["ecpm"] = ecpm;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -444,7 +443,7 @@ public class MNetManager
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         RegisterData["lastReqId"] = lastReqId;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -467,7 +466,7 @@ public class MNetManager
         RegisterData["groupId"] = groupId;
         RegisterData["message"] = message;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -487,7 +486,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -510,7 +509,7 @@ public class MNetManager
         RegisterData["platform"] = "a";
         RegisterData["userId"] = MPlayerDataManager.GetInstance().UserID;
         string jsonRegister = Form_Conversion(RegisterData.ToJson());
-        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister.ToString();
+        string signBodyRegister = "channel=" + RegisterData["channel"].ToString() + "&package_name=" + RegisterData["package_name"].ToString() + "&device_id" + RegisterData["device_id"].ToString() + "&timestamp" + RegisterData["timestamp"].ToString() + "&body=" + jsonRegister;
         string Sign2Register = AMD5.GetInstance().GetMD5Hash(AMD5.GetInstance().CreatorMd5(), signBodyRegister);
         RegisterData["sign"] = Sign2Register;
         string Registerjsn = Form_Conversion(RegisterData.ToJson());
@@ -521,8 +520,7 @@ public class MNetManager
     #region  返回分发
     public string Form_Conversion(string begin)
     {
-        string replaceStr = new Regex(@"(?i)\\[uU]([0-9a-f]{4})").Replace(begin, m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
-        return replaceStr;
+        return new Regex(@"(?i)\\[uU]([0-9a-f]{4})").Replace(begin, m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
     }
 
     private int bindStatu;

@@ -12,28 +12,28 @@ namespace VelneDor.Platforms.iOS
     /// </summary>
     public class SecondaryLineItemClient : ISecondaryLineItemClient
     {
-        private IntPtr mSecondaryLineItemClient;
+        private IntPtr mSecondaryLineItem;
 
         public SecondaryLineItemClient(IntPtr secondaryLineItem)
         {
-            mSecondaryLineItemClient = secondaryLineItem;
+            mSecondaryLineItem = secondaryLineItem;
         }
 
         public Network GetNetwork()
         {
             // The native integer is cast straight to Network, so the native codes must match the
             // enum values.
-            return (Network)Externs.TXADGetSecondaryLineItemNetwork(mSecondaryLineItemClient);
+            return (Network)Externs.TXADGetSecondaryLineItemNetwork(mSecondaryLineItem);
         }
 
         public float GetEcpm()
         {
-            return Externs.TXADGetSecondaryLineItemEcpm(mSecondaryLineItemClient);
+            return Externs.TXADGetSecondaryLineItemEcpm(mSecondaryLineItem);
         }
 
         public string GetAdUnitId()
         {
-            return Externs.TXADGetSecondaryLineItemAdUnitId(mSecondaryLineItemClient);
+            return Externs.TXADGetSecondaryLineItemAdUnitId(mSecondaryLineItem);
         }
     }
 }
