@@ -161,7 +161,7 @@ public class MGameManager : MonoBehaviour
             intervalTime = 60;
             if (MUIViewManager.GetInstance().Get_CurrentShowUI() != null)
             {
-                if (MUIViewManager.GetInstance().Get_CurrentShowUI().name == "Pop_AnswerRightRedPacket_ZaiXian")
+                if (MUIViewManager.GetInstance().Get_CurrentShowUI().name == UIViewName.ToReceiveRedPacket_ZaiXian)
                 {
                     //当前界面是在线任务任务，不显示
                     return;
